@@ -18,6 +18,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
     {
         #region Private Declarations
 
+        private ASWWorkbook aswWorkbook = null;
         private Microsoft.Office.Interop.Excel.Workbook wb = null;
         private Worksheet ws = null;
 

@@ -7,7 +7,7 @@ using System.Xml;
 
 using Excel = Microsoft.Office.Interop.Excel;
 
-using ASWWorkbookUtilities;
+using static BelneLia.ASWXL.ASWWorkbookLib.ASWWorkbookUtilities;
 #endregion
 
 namespace BelneLia.ASWXL.ASWWorkbookLib
