@@ -71,9 +71,9 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
         {
             caseFilePath = filePath;
             processID = processId.ToString();
-            // Cleared per run so states from a previous workbook are not reapplied; linked tables
-            // are not cleared here and accumulate across calls on the same instance.
+            // Cleared per run so states and links from a previous workbook are not reapplied.
             myCellModifyStates.Clear();
+            myLinkedTables.Clear();
             // Work runs on a background task, so this method returns true before the workbook
             // exists; failures are only logged, and the final empty callback always fires, even
             // after a failure.
@@ -315,13 +315,13 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                 this.ws.Name = worksheetName;
             }
 
-            // Unlike the factory, these checks are case-sensitive, so "simulation" would be filled
-            // but later deleted by RemoveUnusedWorkbooks.
-            if (worksheetName == "Simulation")
+            // Like the factory, these checks ignore case, so a filled sheet is not deleted by
+            // RemoveUnusedWorkbooks.
+            if (this.ws.Name.ToUpper() == "SIMULATION")
             {
                 hasSimulation = true;
             }
-            if (worksheetName == "Calibration")
+            if (this.ws.Name.ToUpper() == "CALIBRATION")
             {
                 hasCalibration = true;
             }

@@ -273,8 +273,6 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                     // a nonnumeric entry.
                     if (theMonikerName.Contains("Unknown.0"))
                     {
-                        theLastUnknownVariableNode = theCell;
-
                         // Only Create a new table if we have a set of monikers.
                         if (theMonikers == null || theMonikers.Count == 0)
                             ++MonikersIndex;
@@ -310,9 +308,9 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                     }
                 }
 
-                // Links the final run. If the column ends on Unknown.0 the list is empty and a
-                // zero-length table is still created.
-                CreateTable(currentTop, currentLeft, MonikersIndex, theMonikers, theLastUnknownVariableNode);
+                // Links the final run, if the column does not end on Unknown.0.
+                if (theMonikers.Count > 0)
+                    CreateTable(currentTop, currentLeft, MonikersIndex, theMonikers, theLastUnknownVariableNode);
             }
             catch (Exception e)
             {
