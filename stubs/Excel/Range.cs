@@ -1,4 +1,4 @@
-// Stand-in for Excel's Range and Validation (no Excel and no COM here): an area of a sheet. What is set on it is
+// Stand-in for Excel's Range (no Excel and no COM here): an area of a sheet. What is set on it is
 // kept on the sheet for the area's address; sizes and positions in points come from the column widths and row heights.
 using System;
 using System.Collections.Generic;
@@ -96,7 +96,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public object Value
         {
-            get { return Get("Value"); }
             set { Set("Value", value); }
         }
 
@@ -104,13 +103,11 @@ namespace Microsoft.Office.Interop.Excel
 
         public object NumberFormat
         {
-            get { return Get("NumberFormat"); }
             set { Set("NumberFormat", value); }
         }
 
         public object HorizontalAlignment
         {
-            get { return Get("HorizontalAlignment"); }
             set { Set("HorizontalAlignment", value); }
         }
 
@@ -123,7 +120,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public double ColumnWidth
         {
-            get { return ColumnWidthOf(column1); }
             set
             {
                 for (int column = column1; column <= column2; column++)
@@ -133,7 +129,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public double RowHeight
         {
-            get { return RowHeightOf(row1); }
             set
             {
                 for (int row = row1; row <= row2; row++)
