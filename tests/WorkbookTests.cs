@@ -143,12 +143,13 @@ namespace BelneLia.ASWXL.ASWWorkbookLib.Tests
         }
 
         [Fact]
-        public void ASecondRunLinksOnlyItsOwnTables()
+        public void ASecondRunKeepsNothingOfTheFirst()
         {
-            string xml = "<WorkSheet Name='Simulation'><Table Vertical='true' Top='2' Left='2'>" + Column("S1", "m1") + "</Table></WorkSheet>";
-            Build(xml);
+            Build("<WorkSheet Name='Simulation'><Table Vertical='true' Top='2' Left='2'>" + Column("S1", "m1") + "</Table></WorkSheet>");
+            XElement workbook = Build("<WorkSheet Name='Factor Sets'><Table Vertical='true' Top='6' Left='2'>" + Column("S1", "m1") + "</Table></WorkSheet>");
 
-            Assert.Equal(new[] { "B3 m1" }, Links(Build(xml)));
+            Assert.Equal(new[] { "B7 m1" }, Links(workbook));
+            Assert.DoesNotContain(workbook.Elements("Worksheet"), sheet => (string)sheet.Attribute("Name") == "Simulation");
         }
 
         [Fact]

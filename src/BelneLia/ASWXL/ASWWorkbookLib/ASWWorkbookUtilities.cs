@@ -71,9 +71,10 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
         {
             caseFilePath = filePath;
             processID = processId.ToString();
-            // Cleared per run so states and links from a previous workbook are not reapplied.
+            // Cleared per run so states, links and sheet flags from a previous workbook are not reapplied.
             myCellModifyStates.Clear();
             myLinkedTables.Clear();
+            hasSimulation = hasCalibration = false;
             // Work runs on a background task, so this method returns true before the workbook
             // exists; failures are only logged, and the final empty callback always fires, even
             // after a failure.
