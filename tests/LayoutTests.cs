@@ -2,6 +2,9 @@ using System.Xml;
 using BelneLia.ASWXL.ASWWorkbookLib;
 using Xunit;
 
+// Mono's test host has crashed now and then while test classes ran in parallel.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace BelneLia.ASWXL.ASWWorkbookLib.Tests
 {
     public class LayoutTests
