@@ -63,7 +63,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public Range get_Range(object Cell1, object Cell2 = null)
         {
-            string[] corners = ((string)Cell1).Replace("$", "").ToUpperInvariant().Split(':');
+            string[] corners = ((string)Cell1).ToUpperInvariant().Split(':');
             int[] first = Corner(corners[0], false);
             int[] last = Corner(corners[corners.Length - 1], true);
             return new Range(Worksheet, first[0], first[1], last[0], last[1]);

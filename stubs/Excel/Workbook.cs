@@ -28,11 +28,11 @@ namespace Microsoft.Office.Interop.Excel
 
         internal XElement ToXml()
         {
-            return new XElement("Workbook", Worksheets.Select(sheet => sheet.ToXml()));
+            return new XElement("Workbook", Worksheets.ToXml());
         }
     }
 
-    public class Sheets : IEnumerable<Worksheet>
+    public class Sheets
     {
         private readonly List<Worksheet> sheets;
 
@@ -74,8 +74,9 @@ namespace Microsoft.Office.Interop.Excel
             sheets.Remove(sheet);
         }
 
-        public IEnumerator<Worksheet> GetEnumerator() => sheets.GetEnumerator();
-
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+        internal IEnumerable<XElement> ToXml()
+        {
+            return sheets.Select(sheet => sheet.ToXml());
+        }
     }
 }
