@@ -100,6 +100,8 @@ namespace BelneLia.ASWXL.ASWWorkbookLib.Tests
                 XElement sets = Sheet(workbook, name);
                 Assert.Equal("Active Set", Get(sets, "B4", "Value"));
                 Assert.Equal(new[] { "Make Active", "Average" }, sets.Elements("Button").Select(b => (string)b.Attribute("Text")));
+                string model = name.Replace(" ", "");
+                Assert.Equal(new[] { "btnMakeActive_" + model, "btnAverage_" + model }, sets.Elements("Button").Select(b => (string)b.Attribute("Name")));
             }
             Assert.DoesNotContain(workbook.Elements("Worksheet"), sheet => (string)sheet.Attribute("Name") == "Calibration");
         }

@@ -51,7 +51,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                 width = (double)(objRang.Width);
                 Excel.Button btnFactorSet = objBtnsFactor.Add(left, top, width, (double)(objRang.Height));
 
-                btnFactorSet.Name = "btnAverage_Click";
+                btnFactorSet.Name = "btnAverage_" + strModelName;
                 btnFactorSet.Text = "Average";
                 btnFactorSet.Font.Color = "5.9";
                 btnFactorSet.OnAction = "btnAverage_Click";
