@@ -76,8 +76,8 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
             myLinkedTables.Clear();
             hasSimulation = hasCalibration = false;
             // Work runs on a background task, so this method returns true before the workbook
-            // exists; failures are only logged, and the final empty callback always fires, even
-            // after a failure.
+            // exists; a failed build is logged and reported as "FailedSave", and the final empty
+            // callback always fires, even after a failure.
             Task.Run((Action)(() =>
             {
                 try
@@ -175,10 +175,12 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
             }
             catch (ASWExcelException aswException)
             {
+                callback("FailedSave");
                 Logger.WriteString(DateTime.Now.ToString(@"yyyy-MM-dd HH:mm:ss"), "WorkOnExcel", "ASWExcelException:" + aswException.Message);
             }
             catch (Exception ex)
             {
+                callback("FailedSave");
                 Logger.WriteString(DateTime.Now.ToString(@"yyyy-MM-dd HH:mm:ss"), "WorkOnExcel", "Create hysys ASW workbook exception:" + ex.Message);
             }
             #endregion
