@@ -78,7 +78,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
             // Work runs on a background task, so this method returns true before the workbook
             // exists; a failed build is logged and reported as "FailedSave", and the final empty
             // callback always fires, even after a failure.
-            Task.Run((Action)(() =>
+            Task.Run(() =>
             {
                 try
                 {
@@ -92,7 +92,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                 {
                     callback("");
                 }
-            }));
+            });
             return true;
         }
 
@@ -134,13 +134,13 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                     GetWorkbookDataFromXML(xmlNodes);
                     // Runs after every sheet is processed, because the has-flags are set only
                     // while the XML sheets are walked.
-                    RemoveUnusedWorkbooks();
+                    RemoveUnusedWorksheets();
                     callback("Starting to Create Excel Link Table....");
                     // Formats are applied before linked tables, which matches the progress
                     // numbers: formats report 0–50 % and tables 50–100 %.
                     AddModStateFormats();
 
-                    AddLinedTables();
+                    AddLinkedTables();
 
                     //At the end restore the ScreenUpdating to True - allow the screen update
                     wb.Application.ScreenUpdating = true;
@@ -220,7 +220,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
             return false;
         }
 
-        private void RemoveUnusedWorkbooks()
+        private void RemoveUnusedWorksheets()
         {
             // Template sheets not named in the XML are removed; a failed delete is logged and the
             // rest of the build continues.
@@ -261,16 +261,16 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
 
                 foreach (XmlNode workSheet in workSheets)
                 {
-                    CreateHysysWorkbook(workSheet, page);
+                    CreateHysysWorksheet(workSheet, page);
                     page += 1;
                 }
             }
         }
         /// <summary>
-        /// Matching uses the worksheet's own name, not fileName; "FACTOR SETS" matches as a
+        /// Matching uses this.ws.Name, not the sheetName argument; "FACTOR SETS" matches as a
         /// substring, the others only as exact names, ignoring case.
         /// </summary>
-        private IModel SheetCreatorFactory(string fileName)
+        private IModel SheetCreatorFactory(string sheetName)
         {
             if (this.ws.Name.ToUpper() == "SIMULATION")
             {
@@ -301,7 +301,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
         /// </summary>
         /// <param name="workSheet">The workbook XmlNode</param>
         /// <param name="page"></param>
-        private void CreateHysysWorkbook(XmlNode workSheet, int page)
+        private void CreateHysysWorksheet(XmlNode workSheet, int page)
         {
             string worksheetName = "Sheet" + page;
             if (workSheet != null && workSheet.Attributes["Name"] != null && !string.IsNullOrEmpty(workSheet.Attributes["Name"].Value))
@@ -319,7 +319,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
             }
 
             // Like the factory, these checks ignore case, so a filled sheet is not deleted by
-            // RemoveUnusedWorkbooks.
+            // RemoveUnusedWorksheets.
             if (this.ws.Name.ToUpper() == "SIMULATION")
             {
                 hasSimulation = true;
@@ -339,7 +339,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
 
         }
 
-        private void AddLinedTables()
+        private void AddLinkedTables()
         {
             int i = 1;
             foreach (LinkTable linkTable in myLinkedTables)
@@ -347,9 +347,9 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                 linkTable.AddLinkedTable(aswWorkbook, caseFilePath, processID);
                 // Progress is reported every fifth table only. Example: 20 tables at i = 10 gives
                 // 0.5 + 10/20/2 = 75 %.
-                if (i % 5 == 0)
+                if (i % Constants.COUNT_CALLBACK == 0)
                 {
-                    double d = 0.5 + (double)i / (double)myLinkedTables.Count / 2;
+                    double d = 0.5 + (double)i / myLinkedTables.Count / 2;
                     callback("Create excel link table: " + d.ToString("P2", CultureInfo.CurrentCulture));
                 }
                 i++;
@@ -366,7 +366,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                 // 50/100/2 = 25 %.
                 if (i % 25 == 0)
                 {
-                    double d = (double)i / (double)myCellModifyStates.Count / 2;
+                    double d = (double)i / myCellModifyStates.Count / 2;
                     callback("Create excel link table: " + d.ToString("P2", CultureInfo.CurrentCulture));
                 }
                 i++;

@@ -14,7 +14,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
         public const string POSSIBLE_VALUE_LISTNAME = "PossibleValue";
         public const string DROPDOWN_CREATE_MACRO = "CreateDropDown";
         /// <summary>
-        /// This constant is not used by the shown progress loops, which use 5 and 25 directly.
+        /// Linked tables made between two progress reports.
         /// </summary>
         public const int COUNT_CALLBACK = 5;
     }
