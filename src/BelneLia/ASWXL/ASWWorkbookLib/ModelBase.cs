@@ -406,7 +406,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
 
             Excel.Buttons theButtons = myTargetWorkSheet.Buttons();
             // The button covers exactly one cell, the one given by the Top and Left attributes.
-            theButton = theButtons.Add((double)currentCell.Left, (double)currentCell.Top, (double)currentCell.Width, (double)currentCell.Height);
+            theButton = theButtons.Add(currentCell.Left, currentCell.Top, currentCell.Width, currentCell.Height);
             // The element text is the button name and the macro base name, so a message Foo runs
             // the macro Foo_Click. VisibleName, if present, only changes the caption.
             theButton.Name = message.InnerText;
