@@ -126,7 +126,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                     wb.Application.EnableEvents = false;
                     wb.Application.Calculation = XlCalculation.xlCalculationManual;
                     Helper.Init();
-                    // Load the XML file and pass to method that processses the XL sheets.
+                    // Load the XML file and pass to method that processes the XL sheets.
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.LoadXml(xml);
                     XmlNodeList xmlNodes = xmlDoc.SelectNodes(Constants.WORKSHEETPATH);

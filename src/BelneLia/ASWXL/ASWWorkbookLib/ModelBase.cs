@@ -20,7 +20,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
         ExcelSheetResults CreateExcelSheet(XmlNode workSheet, CallBackDelegate theCallBack);
     }
     /// <summary>
-    /// Base class for implmenting IModel
+    /// Base class for implementing IModel
     /// </summary>
     public abstract class ModelBase : IModel
     {
@@ -53,7 +53,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
             theCellModifyStates.Clear();
 
             // Add Tables to Worksheet.
-            int addedSheetCount = 0;
+            int addedTableCount = 0;
 
             // All tables are placed before any message, so message buttons are drawn over cells
             // that already hold table content.
@@ -62,10 +62,10 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                                        select pTable)
             {
                 AddTabletoSheet(aTable);
-                addedSheetCount++;
+                addedTableCount++;
                 // The callback fires once per six tables, so a sheet with fewer than six tables
                 // never reports progress.
-                if (addedSheetCount % 6 == 0)
+                if (addedTableCount % 6 == 0)
                 {
                     theCallback("Starting to Create Excel Link Table....");
                 }
@@ -223,12 +223,12 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
         /// <summary>
         /// Creates the data columns for a particular table
         /// </summary>
-        /// <param name="colum"></param>
+        /// <param name="column"></param>
         /// <param name="orderCount">the count of this data column within its parent</param>
-        protected virtual void CreateDataColumn(XmlNode colum, int orderCount)
+        protected virtual void CreateDataColumn(XmlNode column, int orderCount)
         {
             // A data column with no cells writes nothing, not even its Label header.
-            if (colum == null || colum.ChildNodes == null || colum.ChildNodes.Count <= 0)
+            if (column == null || column.ChildNodes == null || column.ChildNodes.Count <= 0)
                 return;
 
             int currentTop, currentLeft;
@@ -236,9 +236,9 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
 
             try
             {
-                if (colum.Attributes["Label"] != null)
+                if (column.Attributes["Label"] != null)
                 {
-                    myTargetWorkSheet.Cells[currentTop, currentLeft] = colum.Attributes["Label"].Value;
+                    myTargetWorkSheet.Cells[currentTop, currentLeft] = column.Attributes["Label"].Value;
                 }
             }
             catch (Exception e)
@@ -255,7 +255,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
             try
             {
                 XmlNode theLastUnknownVariableNode = null;
-                foreach (XmlNode theCell in colum.ChildNodes)
+                foreach (XmlNode theCell in column.ChildNodes)
                 {
                     // ListOfMonikerIndex is the position within the current run of monikers. It
                     // resets to 0 on each Unknown.0 entry, so the next moniker is at 1.
@@ -293,17 +293,17 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                         theMonikers.Add(theMonikerName);
                         theMonikerName = "";
 
-                        var theCellPostition = Helper.GetCellPosition(attr, currentTop, currentLeft, MonikersIndex, ListOfMonikerIndex);
+                        var theCellPosition = Helper.GetCellPosition(attr, currentTop, currentLeft, MonikersIndex, ListOfMonikerIndex);
                         // Every moniker node must carry a ModifyState attribute; without it this
                         // throws and the catch below drops the rest of the column.
-                        var theModeifyState = theMonikerXMLNode.Attributes["ModifyState"].Value;
-                        theCellModifyStates.Add(new CellModifyState(myTargetWorkSheet, theCellPostition, theModeifyState));
+                        var theModifyState = theMonikerXMLNode.Attributes["ModifyState"].Value;
+                        theCellModifyStates.Add(new CellModifyState(myTargetWorkSheet, theCellPosition, theModifyState));
 
                         // Only cells with PossibleValue children get a drop-down list.
                         if (theCell.SelectNodes("PossibleValue").Count > 0)
                         {
-                            var thecell = myTargetWorkSheet.Range[theCellPostition];
-                            DropDownManager.CreateDropDown(theCell, thecell);
+                            var theCellRange = myTargetWorkSheet.Range[theCellPosition];
+                            DropDownManager.CreateDropDown(theCell, theCellRange);
                         }
                     }
                 }
@@ -342,9 +342,9 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                 theMonikers.Insert(0, theLabelString);
             }
 
-            Excel.Range moniker = myTargetWorkSheet.Range[Helper.GetDataRangeStr(attr, currentTop, currentLeft, Index, theMonikers.Count)];
+            Excel.Range monikerRange = myTargetWorkSheet.Range[Helper.GetDataRangeStr(attr, currentTop, currentLeft, Index, theMonikers.Count)];
             var theMonikersArray = theMonikers.ToArray();
-            LinkTable tempLinkTable = new LinkTable(moniker, theMonikersArray, this.attr.vertical, null);
+            LinkTable tempLinkTable = new LinkTable(monikerRange, theMonikersArray, this.attr.vertical, null);
 
             linkedTables.Add(tempLinkTable);
         }
@@ -360,7 +360,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
             labelColumnRange.Font.Size = 12;
         }
         /// <summary>
-        /// Create the table tile
+        /// Create the table title
         /// </summary>
         /// <param name="table"></param>
         protected virtual void CreateTableTitle(XmlNode table)
