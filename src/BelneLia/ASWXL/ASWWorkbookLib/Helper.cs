@@ -23,12 +23,11 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
             // column letters.
             while (myLeft > 0)
             {
-                // 0x41 is 'A' and 0x1A is 26. Subtracting 1 makes the scheme bijective, since
-                // spreadsheet columns have no zero digit. For example, 28 gives "AB" and 26 gives
-                // "Z".
-                char c = Convert.ToChar(0x41 + ((myLeft - 1) % 0x1A));
+                // Subtracting 1 makes the scheme bijective, since spreadsheet columns have no zero
+                // digit. For example, 28 gives "AB" and 26 gives "Z".
+                char c = Convert.ToChar('A' + ((myLeft - 1) % 26));
                 sb.Insert(0, c);
-                myLeft = (myLeft - 1) / 0x1A;
+                myLeft = (myLeft - 1) / 26;
             }
             return sb.ToString();
         }
