@@ -7,7 +7,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// COM interface for Font
     /// </summary>
-    [ComImport, InterfaceType((short) 2), Guid("0002084D-0000-0000-C000-000000000046"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("0002084D-0000-0000-C000-000000000046"), TypeIdentifier]
     public interface Font
     {
         /// <summary>

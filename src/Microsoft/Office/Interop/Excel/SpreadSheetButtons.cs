@@ -9,7 +9,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Button object, represents an active x control
     /// </summary>
-    [ComImport, Guid("0002087D-0000-0000-C000-000000000046"), InterfaceType((short) 2), TypeIdentifier]
+    [ComImport, Guid("0002087D-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
     public interface Button
     {
 
@@ -67,7 +67,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>
     /// Button collection, add a button to the Worksheet
     /// </summary>
-    [ComImport, TypeIdentifier, InterfaceType((short) 2), Guid("0002087E-0000-0000-C000-000000000046")]
+    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("0002087E-0000-0000-C000-000000000046")]
     public interface Buttons : IEnumerable
     {
         /// <summary>
