@@ -130,7 +130,7 @@ namespace BelneLia.ASWXL.ASWWorkbookLib
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.LoadXml(xml);
                     XmlNodeList xmlNodes = xmlDoc.SelectNodes(Constants.WORKSHEETPATH);
-                    //The number of the nodes will be the number of the new worksheets availabled
+                    //The number of the nodes will be the number of the new worksheets available
                     GetWorkbookDataFromXML(xmlNodes);
                     // Runs after every sheet is processed, because the has-flags are set only
                     // while the XML sheets are walked.
